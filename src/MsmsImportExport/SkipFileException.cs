@@ -1,0 +1,8 @@
+using System;
+
+namespace MsmsImportExport
+{
+    public class SkipFileException : Exception
+    {
+    }
+}
