@@ -16,7 +16,7 @@ namespace EasyProtImportExport
         [ExportMetadata("MsmsExportMethod", "MgfFileBuiltIn")]
         public static IEnumerable<IDictionary<string, object>> ImportPepXml()
         {
-            var f = new OpenFileDialog
+            var dialog = new OpenFileDialog
             {
                 Filter = "EasyProt PepXml (*.pepXML;.xml) | *.pepXML;*.xml|All files (*.*)|*.*",
                 Multiselect = true,
@@ -26,7 +26,7 @@ namespace EasyProtImportExport
 
             // Returns null, not an empty sequence, when the dialog is not confirmed; callers must
             // treat null as "user cancelled" rather than "no hits".
-            return f.ShowDialog() != DialogResult.OK ? null : Import(f.FileNames);
+            return dialog.ShowDialog() != DialogResult.OK ? null : Import(dialog.FileNames);
         }
 
         [Export("Nonlinear.Rothbury.Lcms.ProteinIdImportMethod2")]
@@ -43,7 +43,7 @@ namespace EasyProtImportExport
         private static IEnumerable<IDictionary<string, object>> Import(IEnumerable<string> files)
         {
             var results = new List<IDictionary<string, object>>();
-            foreach (var f in files.Select(f => new FileInfo(f)))
+            foreach (var f in files.Select(path => new FileInfo(path)))
             {
                 // A SkipFileException drops only the current file; hits already added from earlier
                 // files are kept, and any other exception ends the whole import.
